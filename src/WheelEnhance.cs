@@ -13,7 +13,7 @@ public float poppedRadius;
 public float poppedHeight;
 	
 	 /// <summary>
-	 /// Needs mat and wheelColScript already assigned. In the code shown, only Main assigns them.
+	 /// Needs mat and wheelColScript already assigned. Only Awake assigns them.
 	 /// </summary>
 	 void Start () {
 		mat.dynamicFriction2 = wheelColScript.grip * wheelColScript.wideFric * 0.5f;
@@ -21,6 +21,7 @@ public float poppedHeight;
 	}
 
 	void FixedUpdate () {
+		carScript = (VehicleParent)transform.root.GetComponent(typeof(VehicleParent));
 		// The steer angle becomes the local yaw and camber becomes the local roll. The angles are
 		// re-read after the first write, so the roll step starts from the value Unity stored.
 		float tempAngle = wheelCol.steerAngle;
@@ -55,7 +56,7 @@ public float poppedHeight;
 	 /// Builds a material for this wheel only. Its secondary friction acts along local right, and
 	 /// its values come from the parent's CarWheelColScript and WheelCollider.
 	 /// </summary>
-	 void Main(){
+	 void Awake(){
 		wheelColScript = (CarWheelColScript)transform.parent.GetComponent(typeof(CarWheelColScript));
 		wheelCol = (WheelCollider)transform.parent.GetComponent(typeof(WheelCollider));
 		mat = new PhysicMaterial();
