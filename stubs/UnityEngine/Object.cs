@@ -161,6 +161,8 @@ namespace UnityEngine {
 
 		public Transform root { get { return p == null ? this : p.root; } }
 
+		public Transform GetChild(int index) { return children[index]; }
+
 		public Vector3 position {
 			get { return p == null ? localPosition : p.position + p.rotation * localPosition; }
 			set { localPosition = p == null ? value : Quaternion.Inverse(p.rotation) * (value - p.position); }
