@@ -20,7 +20,7 @@ public static class Scenes {
 		var g = new GameObject(name);
 		g.transform.position = position;
 		g.transform.parent = parent.transform;
-		g.activeSelf = active;
+		g.SetActive(active);
 		return g;
 	}
 

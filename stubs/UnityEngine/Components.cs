@@ -36,9 +36,10 @@ namespace UnityEngine {
 
 		public Rigidbody attachedRigidbody {
 			get {
-				for (Transform t = transform; t != null; t = t.parent)
-					if (t.GetComponent(typeof(Rigidbody))) return (Rigidbody)t.GetComponent(typeof(Rigidbody));
-				return null;
+				Transform t = transform;
+				while (t != null && !t.GetComponent(typeof(Rigidbody)))
+					t = t.parent;
+				return t == null ? null : (Rigidbody)t.GetComponent(typeof(Rigidbody));
 			}
 		}
 	}

@@ -69,7 +69,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public Transform transform;
-		public bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		internal List<Component> components = new List<Component>();
 
 		public GameObject(string name) {
