@@ -38,13 +38,10 @@ namespace UnityEngine {
 			copy.activeSelf = source.activeSelf;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
+			if (parent != null)
+				copy.transform.parent = parent;
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
-			if (parent != null) {
-				Engine.roots.Remove(copy);
-				copy.transform.p = parent;
-				parent.children.Add(copy.transform);
-			}
 			foreach (Component c in source.components)
 				if (!(c is Transform))
 					map[c] = copy.Attach((Component)Activator.CreateInstance(c.GetType()));
