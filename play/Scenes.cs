@@ -64,7 +64,7 @@ public static class Scenes {
 		control.SelectedVehicle = 0;
 		control.vehicles = new GameObject[] { Bus() };
 
-		int levels = GameConstants.TotalLevel + 1;
+		int levels = GameConstants.TotalLevel;
 		control.spawnTransform = new Transform[levels];
 		controller.Levels = new GameObject[levels];
 		ObjectiveController objectives = Add<ObjectiveController>(new GameObject("Objectives"));

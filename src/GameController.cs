@@ -263,8 +263,8 @@ public class GameController : MonoBehaviour {
 		GameSounds.ButtonAudioSource.Play();
 		Time.timeScale = 1;
 		GameConstants.LevelNo++;
-		if(GameConstants.LevelNo>GameConstants.TotalLevel)
-			GameConstants.LevelNo  = GameConstants.TotalLevel;
+		if(GameConstants.LevelNo>=GameConstants.TotalLevel)
+			GameConstants.LevelNo  = GameConstants.TotalLevel-1;
 		
 		
 		PlayerPrefs.SetInt("levelNo",GameConstants.LevelNo);

@@ -353,14 +353,17 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void UnlockAndNextLevelStopAtTotalLevel() {
-		GameController game = Play(GameConstants.TotalLevel, 9);
+	public void UnlockStopsAtTotalLevelAndNextReplaysTheLastLevel() {
+		int last = GameConstants.TotalLevel - 1;
+		GameController game = Play(last, 9);
 		PlayerPrefs.SetInt("levelLockFrom", GameConstants.TotalLevel);
 		game.CurrentPickPeople = game.CurrentDropPeople = 2;
 		Engine.Run(2.1f);
 		Assert.Equal(GameConstants.TotalLevel, PlayerPrefs.GetInt("levelLockFrom"));
 		game.NextClick();
-		Assert.Equal(GameConstants.TotalLevel, PlayerPrefs.GetInt("levelNo"));
+		Engine.Run(1);
+		Assert.Equal(last, PlayerPrefs.GetInt("levelNo"));
+		Assert.Equal(Control.spawnTransform[last].position, Bus.transform.position);
 	}
 
 	[Fact]
