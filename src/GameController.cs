@@ -204,10 +204,11 @@ public class GameController : MonoBehaviour {
 	}
 	
 	void GameCompleted(){
-		// Any completion raises the unlock count by one, capped at TotalLevel. For example, 7
-		// becomes 8, and 8 stays 8.
+		// Completing the highest unlocked level raises the unlock count by one, capped at
+		// TotalLevel. For example, 7 becomes 8, and 8 stays 8.
 		int level = PlayerPrefs.GetInt("levelLockFrom");
-		level++;
+		if(GameConstants.LevelNo+1>=level)
+			level++;
 		if(level>GameConstants.TotalLevel)
 			level=GameConstants.TotalLevel; 
 		PlayerPrefs.SetInt("levelLockFrom",level);
