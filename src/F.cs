@@ -7,8 +7,6 @@ public class F : MonoBehaviour {
 	/// Converts 0..1 screen fractions to pixels: (0.5, 0.25) on 1920x1080 gives (960, 270).
 	/// </summary>
 	public static Vector2 NormalViewPos(Vector2 pos){
-		Vector2 tempVec = new Vector2 ();
-		tempVec = new Vector2 (pos.x * Screen.width, pos.y * Screen.height);
-		return tempVec;
+		return new Vector2 (pos.x * Screen.width, pos.y * Screen.height);
 	}
 }

@@ -24,9 +24,8 @@ public float poppedHeight;
 		carScript = (VehicleParent)transform.root.GetComponent(typeof(VehicleParent));
 		// The steer angle becomes the local yaw and camber becomes the local roll. The angles are
 		// re-read after the first write, so the roll step starts from the value Unity stored.
-		float tempAngle = wheelCol.steerAngle;
 		Vector3 angles = transform.localEulerAngles;
-		angles.y = tempAngle;
+		angles.y = wheelCol.steerAngle;
 		transform.localEulerAngles = angles;
 		angles = transform.localEulerAngles;
 		angles.z = wheelColScript.camber;
