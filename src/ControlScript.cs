@@ -126,7 +126,7 @@ public class ControlScript : MonoBehaviour {
 	public RectTransform Arrow;
 
 	public virtual void Start () {
-		float a = float.PositiveInfinity;
+		float unlimitedFrameRate = float.PositiveInfinity;
 		GameConstants.LevelNo = PlayerPrefs.GetInt("levelNo");
 		Controller = (GameController)GetComponent(typeof(GameController));
 		// The static copies let other scripts read these names without a reference to this
@@ -166,7 +166,7 @@ public class ControlScript : MonoBehaviour {
 		camScript=(CameraScript)cam.GetComponent(typeof(CameraScript));
 		if (hud)
 		hudScript=(HUDScript)hud.GetComponent(typeof(HUDScript));
-		UnityEngine.Application.targetFrameRate = (int)a;
+		Application.targetFrameRate = (int)unlimitedFrameRate;
 		// Until StartGame runs, isStartGame stays false and vehicleIndex stays -1, so OnGUI spawns
 		// nothing during this half-second delay.
 		Invoke("StartGame", 0.5f);
