@@ -264,7 +264,7 @@ public class ControlScript : MonoBehaviour {
 			newVehicleScript.leftLight.SetActive(false);
 			newVehicleScript.rightLight.SetActive(false);
 		}
-		newVehicleScript.StreeingControl(aInput);
+		newVehicleScript.SteeringControl(aInput);
 	}
 	public virtual void ArrowVerticalClick(float aInput)
 	{

@@ -43,7 +43,7 @@ public class VehicleParent : MonoBehaviour {
 		brakeInput = input;
 	}
 	
-	public void StreeingControl(float input){
+	public void SteeringControl(float input){
 		steerInput = input;
 		foreach(WheelCollider wheel in steeringWheels)
 			wheel.steerAngle = input * maxSteerAngle;
