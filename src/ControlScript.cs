@@ -233,9 +233,9 @@ public class ControlScript : MonoBehaviour {
 		newVehicleScript.RaceController(raceInput);
 	}
 
-	public virtual void BreaknReverseClick(float raceInput)
+	public virtual void BreaknReverseClick(float brakeInput)
 	{
-		if (!newVehicleScript.ReverseLights.activeSelf && raceInput == 1)
+		if (!newVehicleScript.ReverseLights.activeSelf && brakeInput == 1)
 		{
 			newVehicleScript.ReverseLights.SetActive(true);
 			
@@ -244,7 +244,7 @@ public class ControlScript : MonoBehaviour {
 		{
 			newVehicleScript.ReverseLights.SetActive(false);
 		}
-		newVehicleScript.BreaknReverseController(raceInput);
+		newVehicleScript.BreaknReverseController(brakeInput);
 	}
 
 	public virtual void ArrowSteeringClick(float aInput)
@@ -271,9 +271,9 @@ public class ControlScript : MonoBehaviour {
 		newVehicleScript.VerticalInputControl(aInput);
 	}
 
-	public virtual void HandBreakDownEI(float raceInput)
+	public virtual void HandBreakDownEI(float ebrakeInput)
 	{
-		if (!newVehicleScript.ReverseLights.activeSelf && raceInput == 1)
+		if (!newVehicleScript.ReverseLights.activeSelf && ebrakeInput == 1)
 		{
 			newVehicleScript.ReverseLights.SetActive(true);
 			// The on-screen arrow sits at 0 degrees while the handbrake input is 1 and returns to
@@ -286,32 +286,32 @@ public class ControlScript : MonoBehaviour {
 			newVehicleScript.ReverseLights.SetActive(false);
 			Arrow.rotation = Quaternion.Euler(0, 0, 75);
 		}
-		newVehicleScript.HandBreakEbrakeInput(raceInput);
+		newVehicleScript.HandBreakEbrakeInput(ebrakeInput);
 	}
 
-	public virtual void HandBreakEB(Boolean raceInput)
+	public virtual void HandBreakEB(Boolean held)
 	{
-		newVehicleScript.HandBreakEbrakeButton(raceInput);
+		newVehicleScript.HandBreakEbrakeButton(held);
 	}
 
-	public virtual void HandBreakEBD(Boolean raceInput)
+	public virtual void HandBreakEBD(Boolean pressed)
 	{
-		newVehicleScript.HandBreakEbrakeButtonDown(raceInput);
+		newVehicleScript.HandBreakEbrakeButtonDown(pressed);
 	}
 
-	public virtual void BBPress(Boolean raceInput)
+	public virtual void BBPress(Boolean pressed)
 	{
-		newVehicleScript.boostButtonPress(raceInput);
+		newVehicleScript.boostButtonPress(pressed);
 	}
 
-	public virtual void BBDPress(Boolean raceInput)
+	public virtual void BBDPress(Boolean pressed)
 	{
-		newVehicleScript.boostButtonDownPress(raceInput);
+		newVehicleScript.boostButtonDownPress(pressed);
 	}
 
-	public virtual void BBUPress(Boolean raceInput)
+	public virtual void BBUPress(Boolean released)
 	{
-		newVehicleScript.boostButtonUpPress(raceInput);
+		newVehicleScript.boostButtonUpPress(released);
 	}
 
 	public virtual void BoostRaceClick(float raceInput)
